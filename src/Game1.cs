@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -80,8 +79,7 @@ namespace Solitaire
         {
             PresentationParameters pp = e.GraphicsDeviceInformation.PresentationParameters;
             // Four-sample multisampling here matches PreferMultiSampling above.
-            pp.MultiSampleQuality = 0;
-            pp.MultiSampleType = MultiSampleType.FourSamples;
+            pp.MultiSampleCount = 4;
         }
 
         /// <summary>
@@ -124,7 +122,7 @@ namespace Solitaire
             str += " Website: www.cardgames.example  Email: info@cardgames.example";
             // base.Draw runs first so the table is drawn under the footer batch.
             base.Draw(gameTime);
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             // The separator strip is 16 px high from Y 752, the bottom of the 768 px back buffer.
             spriteBatch.Draw(separator, new Rectangle(0, 752, 1024, 16), new Color(Color.White, 120));
             spriteBatch.DrawString(Legal, str, FONT_POS, Color.Black);

@@ -46,6 +46,11 @@ namespace Solitaire
         private Deck deck;
         private gameState gState = gameState.starting;
 
+        /// <summary>
+        /// Raised when the table is disposed; Game1 builds the next Table on it.
+        /// </summary>
+        public event EventHandler Disposed;
+
         public AnimationManager aniManager = new AnimationManager();
         private MouseManager mouseManager = new MouseManager();
         private KeyboardManager keyboardManager = new KeyboardManager();
@@ -178,7 +183,7 @@ namespace Solitaire
         /// <param name="gameTime">A GameTime object with the timing values.</param>
         public override void Draw(GameTime gameTime)
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend,SpriteSortMode.BackToFront, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
             // Layer depth 1 with BackToFront sorting puts the background behind every card, whose
             // depths stay below 0.5.
             spriteBatch.Draw(background, new Rectangle(0, 0, 1024, 768), null, Color.White, 0f, Vector2.Zero, SpriteEffects.None, 1f);
@@ -252,6 +257,16 @@ namespace Solitaire
         {
             // Disposing raises Disposed, which Game1.ResetGame handles by building a new Table.
             Dispose();
+        }
+
+        /// <summary>
+        /// Disposes the table and raises Disposed.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            if (Disposed != null)
+                Disposed(this, EventArgs.Empty);
         }
 
         /// <summary>
