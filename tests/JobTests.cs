@@ -185,11 +185,10 @@ namespace Solitaire.Tests
                     spares.addCard(Play.NewCard(type, number, false));
                     spares.MouseRClick(Play.At(50, 50), ref table);
                 }
-            List<Card> homes = Enumerable.Range(8, 4).SelectMany(i => ((Home)table.Elements[i]).ReturnCards()).ToList();
+            List<Card> homes = Play.HomeCards(table);
             Assert.Equal(52, homes.Count);
 
-            for (int i = 0; i < 1000; i++)
-                table.Update(Play.Frame);
+            Play.Run(table, 1000);
             Assert.Contains(homes, c => c.NeedsMoving());
         }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -57,6 +59,19 @@ namespace Solitaire.Tests
         {
             for (int i = 0; i < frames; i++)
                 table.aniManager.Update(Frame);
+        }
+
+        /// <summary>Runs the table's whole Update, as the game does once a frame.</summary>
+        public static void Run(Table table, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+                table.Update(Frame);
+        }
+
+        /// <summary>The cards of the four homes, Elements 8 to 11.</summary>
+        public static List<Card> HomeCards(Table table)
+        {
+            return Enumerable.Range(8, 4).SelectMany(i => ((Home)table.Elements[i]).ReturnCards()).ToList();
         }
     }
 }

@@ -49,11 +49,9 @@ namespace Solitaire.Tests
                 for (int number = 1; number <= (type == 4 ? 12 : 13); number++)
                     table.SendHome(Play.NewCard(type, number, false));
 
-            for (int i = 0; i < 1000; i++)
-                table.Update(Play.Frame);
+            Play.Run(table, 1000);
 
-            Assert.DoesNotContain(Enumerable.Range(8, 4).SelectMany(i => ((Home)table.Elements[i]).ReturnCards()),
-                c => c.NeedsMoving());
+            Assert.DoesNotContain(Play.HomeCards(table), c => c.NeedsMoving());
         }
 
         [Fact]
