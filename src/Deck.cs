@@ -30,11 +30,11 @@ namespace Solitaire
             Card temp = new Card();
             List<Card> rCards = new List<Card>(cards);
 
-            // Each position swaps with a random one of all 52; a deck of any size but 52 throws or
-            // skips cards.
+            // Each position swaps with a random one from it to the end; a deck of any size but 52
+            // throws or skips cards.
             for (int i = 0; i < 52; i++)
             {	//for every card, get a random one and swap them.
-                int ranCrd = rand.Next(52);
+                int ranCrd = rand.Next(i, 52);
                 temp = rCards[i];
                 rCards[i] = rCards[ranCrd];
                 rCards[ranCrd] = temp;

@@ -96,9 +96,8 @@ namespace Solitaire
             {   //otherwise, remove number cards.
                 for (int i = 0; i < number; i++)
                 {
-                    // Count drops after each RemoveAt, so Count - i - 1 skips cards when i > 0.
-                    removed.Add(cards[cards.Count - i - 1]);
-                    cards.RemoveAt(cards.Count - i - 1);
+                    removed.Add(cards[cards.Count - 1]);
+                    cards.RemoveAt(cards.Count - 1);
                 }
             }
             cards.TrimExcess();
@@ -283,9 +282,9 @@ namespace Solitaire
             // Each card goes back to its own slot over 2 frames.
             for (int i = selectedIndex; i < cards.Count; i++)
             {
-                cards[i].Move(GetSlot(i));
                 Card crd = cards[i];
                 aniMgr.addCard(ref crd, 2);
+                cards[i].Move(GetSlot(i));
             }
         }
     }

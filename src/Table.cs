@@ -127,10 +127,10 @@ namespace Solitaire
             }
             catch
             {   //throw a toy and scream.
-                // After the message the game keeps running with a partly filled deck, because
-                // shuffleCards always indexes 52 cards.
                 MessageBox(new IntPtr(0), "LANSALIX Solitaire is missing some or all of the content files. " +
                     "Please re-install the game to solve this issue. The game will exit now.", "Error Initializing Files", 0);
+                Game.Exit();
+                Enabled = false; //Exit comes after one more Update, which must not deal the cards.
                 return;
             }
         }
@@ -260,10 +260,12 @@ namespace Solitaire
         }
 
         /// <summary>
-        /// Disposes the table and raises Disposed.
+        /// Disposes the table and its sprite batch, and raises Disposed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (spriteBatch != null)
+                spriteBatch.Dispose();
             base.Dispose(disposing);
             if (Disposed != null)
                 Disposed(this, EventArgs.Empty);

@@ -140,12 +140,16 @@ namespace Solitaire.Tests
             Assert.Single(from.removeCards(0));
             Assert.Same(king, empty.removeCards(1)[0]);
 
-            from.addCard(Play.NewCard(2, 7, false));
+            Card seven = Play.NewCard(2, 7, false);
+            from.addCard(seven);
             onto.addCard(Play.NewCard(1, 8, false));
-            from.MouseMove(Play.At(50, 10));
-            Play.DragAndDrop(table, from, onto);
+            Play.Animate(table, 5);
             from.MouseMove(Play.At(50, 10));
             Play.DragAndDrop(table, from, null);
+            Play.Animate(table, 2);
+            Assert.False(seven.NeedsMoving());
+            from.MouseMove(Play.At(50, 10));
+            Play.DragAndDrop(table, from, onto);
             Assert.Single(onto.removeCards(0));
             Assert.Single(from.removeCards(0));
         }

@@ -51,7 +51,8 @@ namespace Solitaire.Tests
         public static void DragAndDrop(Table table, Stack source, Stack destStack)
         {
             source.MouseDrag(At(600, 600), ref table);
-            source.MouseReleased(At(600, 600), ref table, destStack);
+            if (destStack != null)
+                source.MouseReleased(At(600, 600), ref table, destStack);
             source.MouseReleased(At(600, 600), ref table, null);
         }
 

@@ -55,14 +55,15 @@ namespace Solitaire.Tests
         }
 
         [Fact]
-        public void RemoveCardsTakesTheTopOneOrAllTopFirstAndNoneFromEmpty()
+        public void RemoveCardsTakesTheTopCardsOrAllTopFirstAndNoneFromEmpty()
         {
             Stack stack = new Stack(Vector2.Zero, new Vector2(0.5f, 0.5f));
-            for (int number = 1; number <= 3; number++)
+            for (int number = 1; number <= 4; number++)
                 stack.addCard(Play.NewCard(1, number, false));
 
-            Assert.Equal(3, stack.removeCards(1)[0].Number);
-            Assert.Equal(new[] { 2, 1 }, stack.removeCards(0).Select(c => c.Number));
+            Assert.Equal(4, stack.removeCards(1)[0].Number);
+            Assert.Equal(new[] { 3, 2 }, stack.removeCards(2).Select(c => c.Number));
+            Assert.Equal(new[] { 1 }, stack.removeCards(0).Select(c => c.Number));
             Assert.Empty(stack.removeCards(0));
             Assert.Empty(stack.removeCards(1));
         }
