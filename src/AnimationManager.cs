@@ -76,9 +76,8 @@ namespace Solitaire
                     // Once a card has arrived it is sent to a random point with x in 0 to 949 and
                     // y in 0 to 699 and requeued at the back, so the win animation keeps cycling
                     // through the cards until the queue is emptied elsewhere.
-                    Card c = new Card();
-                    c = aniQueue.Dequeue();
-                    c.Move(new Microsoft.Xna.Framework.Vector2((float)rand.Next(950), (float)rand.Next(700)));
+                    Card c = aniQueue.Dequeue();
+                    c.Move(new Microsoft.Xna.Framework.Vector2(rand.Next(950), rand.Next(700)));
                     addCard(ref c, 4);
                 }
             }

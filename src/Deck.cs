@@ -27,7 +27,7 @@ namespace Solitaire
             // A new Random per shuffle uses the clock as seed, so two shuffles in the same tick
             // give the same order.
             Random rand = new Random();
-            Card temp = new Card();
+            Card temp;
             List<Card> rCards = new List<Card>(cards);
 
             // Each position swaps with a random one from it to the end; a deck of any size but 52
@@ -55,7 +55,7 @@ namespace Solitaire
         {
             // cur starts at 51, the top card, and is decremented per card dealt, so exactly 28
             // cards leave the deck.
-            int j, i, cur = 51, count = cards.Count;
+            int j, i, cur = 51;
             for (i = 0; i < 7; i++)
             {
                 // Only the first card dealt each pass is face up: pass i deals column i first,
@@ -63,7 +63,7 @@ namespace Solitaire
                 cards[cur].IsCovered = false; //set the top of the deck as uncovered.
                 for (j = i; j < 7; j++)
                 {	//from the column specified by the variable i to the 7th column, add the cards.
-                    ((Column)gTable.Elements[j + 1]).addCard(cards[cur], ref aniMgr, 4);
+                    gTable.Elements[j + 1].addCard(cards[cur], ref aniMgr, 4);
                     // Depth 0.2 keeps dealt cards in front while they fly, till the next depth
                     // update.
                     cards[cur].ZLocation = 0.2f;
@@ -97,7 +97,7 @@ namespace Solitaire
 
         internal override void MouseRClick(MouseState mouseState, ref Table table)
         {
-            Card temp = new Card();
+            Card temp;
             // removeCards returns an empty list for no spares, so [0] throws and the click does
             // nothing.
             try { temp = table.Elements[12].removeCards(1)[0]; }
@@ -115,7 +115,7 @@ namespace Solitaire
         internal void InitCard(int clr, int number, Texture2D crdTex, Texture2D crdBack)
         {   //initiate cards, called before shuffling the deck.
             // Cards start face down at their slot index with the usual index-based depth.
-            Card crd = new Card(crdTex, GetSlot(cards.Count), GetSlot(cards.Count), 0f, Color.White, number, clr, true, crdBack, 0.5f - (float)(cards.Count / 100f));
+            Card crd = new Card(crdTex, GetSlot(cards.Count), GetSlot(cards.Count), 0f, Color.White, number, clr, true, crdBack, 0.5f - cards.Count / 100f);
             addCard(crd);
         }
     }

@@ -113,7 +113,7 @@ namespace Solitaire
             {
                 // Lower indices get larger depth, drawing further back: index 0 is 0.5, index 10
                 // is 0.4; IndexOf makes this quadratic.
-                crd.ZLocation = 0.5f - (float)(cards.IndexOf(crd) / 100f);
+                crd.ZLocation = 0.5f - cards.IndexOf(crd) / 100f;
             }
         }
 
@@ -179,7 +179,7 @@ namespace Solitaire
             foreach (Card crd in cards)
             {
                 crd.Highlight(false);
-                crd.ZLocation = 0.5f - (float)(cards.IndexOf(crd) / 100f);
+                crd.ZLocation = 0.5f - cards.IndexOf(crd) / 100f;
             }
         }
 
