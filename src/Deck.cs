@@ -112,10 +112,10 @@ namespace Solitaire
             return;
         }
 
-        internal void InitCard(int clr, int number, Texture2D crdTex, Texture2D crdBack)
+        internal void InitCard(int type, int number, Texture2D crdTex, Texture2D crdBack)
         {   //initiate cards, called before shuffling the deck.
             // Cards start face down at their slot index with the usual index-based depth.
-            Card crd = new Card(crdTex, GetSlot(cards.Count), GetSlot(cards.Count), 0f, Color.White, number, clr, true, crdBack, 0.5f - cards.Count / 100f);
+            Card crd = new Card(crdTex, GetSlot(cards.Count), GetSlot(cards.Count), 0f, Color.White, number, type, true, crdBack, 0.5f - cards.Count / 100f);
             addCard(crd);
         }
     }
