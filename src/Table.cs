@@ -209,7 +209,7 @@ namespace Solitaire
                 if (((Home)Elements[i]).Type == card.Type && (card.Number - ((Home)Elements[i]).TopNumber) == 1)
                 {   //add this card if it's the right type and number.
                     card.Highlight(false);
-                    ((Home)Elements[i]).addCard(card, ref aniManager, 8);
+                    Elements[i].addCard(card, ref aniManager, 8);
                     CheckWin();
                     return true;
                 }
@@ -217,7 +217,7 @@ namespace Solitaire
 				if (((Home)Elements[i]).TopNumber == -1 && card.Number == 1)
 				{
 					card.Highlight(false);
-					((Home)Elements[i]).addCard(card, ref aniManager, 8);
+					Elements[i].addCard(card, ref aniManager, 8);
 					((Home)Elements[i]).Type = card.Type;
 					CheckWin();
 					return true;
