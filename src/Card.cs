@@ -50,8 +50,6 @@ namespace Solitaire
         private Texture2D cardBack;
         #endregion
 
-        public Card() { }
-
         /// <summary>
         /// The card's constructor.
         /// </summary>

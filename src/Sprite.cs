@@ -41,11 +41,6 @@ namespace Solitaire
         #endregion
 
         /// <summary>
-        /// Regular constructor.
-        /// </summary>
-        public Sprite() { }
-
-        /// <summary>
         /// The Sprite constructor.
         /// </summary>
         /// <param name="img">The sprite's texture.</param>
